@@ -93,8 +93,18 @@ namespace Weekly_Report_Generator_2
             // The trailing separator is needed because the file names below are joined by plain
             // string concatenation, not Path.Combine.
             string path = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Weekly Reports\\");
-            book.SaveToFile(path + name + ".xlsx", ExcelVersion.Version2016);
-            book.SaveToFile(path + name + ".pdf", FileFormat.PDF);
+            try
+            {
+                book.SaveToFile(path + name + ".xlsx", ExcelVersion.Version2016);
+                book.SaveToFile(path + name + ".pdf", FileFormat.PDF);
+            }
+            catch (IOException ex)
+            {
+                // A report still open in another program, such as the PDF viewer that the last save
+                // opened, can't be written over; the entries stay so the save can be tried again.
+                MessageBox.Show("The report could not be saved: " + ex.Message);
+                return;
+            }
 
             MessageBox.Show("All files saved in: " + path);
             // Opens the PDF with the system's default handler for that file type.
