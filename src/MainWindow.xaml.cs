@@ -30,14 +30,12 @@ namespace Weekly_Report_Generator_2
         }
         private string AddDays(int day, DatePicker datePicker)
         {
-            string date;
             // Callers ensure a date is selected; Value throws otherwise.
             DateTime selectedDate = datePicker.SelectedDate.Value;
 
             selectedDate = selectedDate.AddDays(day);
             // Example: a start of 3 Mar 2025 with day 4 gives "Mar. 07, 2025".
-            date = selectedDate.ToString("MMM. dd, yyyy");
-            return date;
+            return selectedDate.ToString("MMM. dd, yyyy");
         }
             
 
