@@ -106,7 +106,7 @@ namespace Weekly_Report_Generator_2
 
             MessageBox.Show("All files saved in: " + path);
             // Opens the PDF with the system's default handler for that file type.
-            System.Diagnostics.Process.Start((path + name + ".pdf"));
+            System.Diagnostics.Process.Start(path + name + ".pdf");
         }
 
         private void StartDatePicker_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
